@@ -1,0 +1,7 @@
+namespace Sage.STO.WebServices.DataObjects
+{
+    public class CrudParameters
+    {
+        public string ForeignId { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Sage.STO.WebServices.DataObjects
+{
+    public enum ERPTransactionActionEnum
+    {
+        create,
+        update,
+        delete
+    }
+}

@@ -1,0 +1,8 @@
+namespace Sage.STO.WebServices.DataObjects
+{
+    public enum ERPTransactionStatusEnum
+    {
+        Success,
+        Failed
+    }
+}
