@@ -84,6 +84,7 @@ namespace Sage.STO.WebServices.BusinessLogic
                 catch (Exception x)
                 {
                     Logger.Error(string.Format(Strings.ProcessChangeFailed, x.Message));
+                    result.Add(new ERPTransactionResult { Status = ERPTransactionStatusEnum.Failed, Message = x.Message });
                     break;
                 }
             }

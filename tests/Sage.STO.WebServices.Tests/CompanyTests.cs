@@ -59,8 +59,10 @@ namespace Sage.STO.WebServices.Tests
 
             ERPTransactionResult[] results = CreateAccount().ExecuteTransactions(transactions);
 
-            Assert.Equal(5, results.Length);
-            Assert.All(results, result => Assert.Equal(ERPTransactionStatusEnum.Success, result.Status));
+            Assert.Equal(6, results.Length);
+            Assert.All(results.Take(5), result => Assert.Equal(ERPTransactionStatusEnum.Success, result.Status));
+            Assert.Equal(ERPTransactionStatusEnum.Failed, results[5].Status);
+            Assert.Equal("No foreign id was specified in the DataChange object.", results[5].Message);
             Assert.Equal("Entity cannot be found.", results[4].Message);
             Assert.Equal("Entity cannot be found.", CreateAccount().ExecuteTransactions(CreateTransactions(string.Format("delete,{0}-c", id)))[0].Message);
         }
