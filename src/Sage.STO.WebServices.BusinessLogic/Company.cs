@@ -63,7 +63,6 @@ namespace Sage.STO.WebServices.BusinessLogic
             // Deleting something that does not exist counts as a success
             if (result.Status == ERPTransactionStatusEnum.Failed && result.Message == "Entity cannot be found.")
             {
-                result.Message = "Entity cannot be found.";
                 result.Status = ERPTransactionStatusEnum.Success;
             }
 
