@@ -72,14 +72,11 @@ namespace Sage.STO.WebServices.BusinessLogic
 
             List<ERPTransactionResult> result = new List<ERPTransactionResult>();
 
-            ERPTransactionResult changeResult;
-
             foreach (DataChange change in changeList.TransactionsList)
             {
                 try
                 {
-                    changeResult = this.ProcessChange(change);
-                    result.Add(changeResult);
+                    result.Add(this.ProcessChange(change));
                 }
                 catch (Exception x)
                 {
