@@ -96,10 +96,9 @@ namespace Sage.STO.WebServices.BusinessLogic
 
             if (string.IsNullOrEmpty(lastIdentity)) { throw new ArgumentNullException("lastIdentity"); }
 
-            ERPDataList changeList = null;
             try
             {
-                changeList = oSageStoDataWrapper.GetChanges(lastIdentity);
+                ERPDataList changeList = oSageStoDataWrapper.GetChanges(lastIdentity);
                 Logger.Debug(string.Format("Completed: Sage.STO.WebServices.BusinessLogic.Entity.GetChanges({0})", lastIdentity));
                 return changeList;
             }
@@ -126,7 +125,7 @@ namespace Sage.STO.WebServices.BusinessLogic
                         throw new Exception("No foreign id was specified in the DataChange object.");
                     }
 
-                    string foreignID = (change.ChangeList[SageStoDataWrapper.CHANGES_FOREIGNID]).ToString();
+                    string foreignID = change.ChangeList[SageStoDataWrapper.CHANGES_FOREIGNID].ToString();
 
                     result = this.Create(change, foreignID);
                     break;
